@@ -182,7 +182,7 @@ public class FileIO
                     }
                     else
                     {
-                        MessageBox.Show(GlobalVariables.precisionArchive + "\\Archive folder not created");
+                        MessageBox.Show(GlobalVariables.precisionFolder + "\\Archive folder not created");
                     }
                 }
 

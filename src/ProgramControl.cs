@@ -32,11 +32,9 @@ public class ProgramControl
         
     }
 
-    public void OpenProgram(string program)
+    public static void OpenProgram(string program)
     {
-       
-
-
+        Process.Start(program);
     }
 
     public static void Wait(int time)

@@ -21,7 +21,7 @@ public static class UpdateProgram
             GlobalVariables.list1.Add("V6 Web file: " + webFileDate.ToString("dd/MM/yy HH:mm"));
 
             var localFileDate = FileIO.LocalFileDate(agguidePath + "\\" + agguideFileName);
-            if (localFileDate.ToString("dd/MM/yy HH:mm") == "01/01/01 10:00")
+            if (localFileDate == DateTime.FromFileTime(0))
             {
                 //This means the file does not exist
                 GlobalVariables.list1.Add("No local AgGuide file.");
