@@ -62,6 +62,12 @@ namespace PTDownloader.Tests
             }
         }
 
+        private static void WriteOldAgGuide(TestFolder folder, DateTime lastWrite)
+        {
+            File.WriteAllText(folder.PathOf("AgGuide/AgGuide.exe"), "old AgGuide");
+            File.SetLastWriteTime(folder.PathOf("AgGuide/AgGuide.exe"), lastWrite);
+        }
+
         private static string[] ClickUpdate(bool force, bool waitForFullBar = false)
         {
             using (frm_Main form = TestFolder.ShowMainWindow())
@@ -84,8 +90,7 @@ namespace PTDownloader.Tests
             using (UpdateServer server = new UpdateServer(NewAgGuideZip(), webDate))
             using (TestFolder folder = new TestFolder(server.Url))
             {
-                File.WriteAllText(folder.PathOf("AgGuide/AgGuide.exe"), "old AgGuide");
-                File.SetLastWriteTime(folder.PathOf("AgGuide/AgGuide.exe"), localDate);
+                WriteOldAgGuide(folder, localDate);
 
                 string[] status = ClickUpdate(false, true);
 
@@ -112,8 +117,7 @@ namespace PTDownloader.Tests
             {
                 if (localExe)
                 {
-                    File.WriteAllText(folder.PathOf("AgGuide/AgGuide.exe"), "old AgGuide");
-                    File.SetLastWriteTime(folder.PathOf("AgGuide/AgGuide.exe"), localDate);
+                    WriteOldAgGuide(folder, localDate);
                 }
 
                 string[] status = ClickUpdate(force);
