@@ -21,7 +21,10 @@ public class FileIO
             }
 
 
-            webClient.DownloadFileCompleted += (s, e) => {GlobalVariables.downloadComplete = true; webClient.Dispose(); };
+            webClient.DownloadFileCompleted += (s, e) => {
+                GlobalVariables.updateCancelled = e.Error == null ? 0 : 1;
+                if (e.Error != null) GlobalVariables.list1.Add("Download failed: " + e.Error.Message);
+                GlobalVariables.downloadComplete = true; webClient.Dispose(); };
             webClient.DownloadFileTaskAsync(new Uri(webLink), precisionArchive + "\\" + Path.GetFileNameWithoutExtension(zipName) + "_" + webFileDate.ToString("yyyyMMddHHmm") + ".zip");
 
     }
@@ -40,7 +43,8 @@ public class FileIO
             }
             finally
             {
-                if (response != null) response.Close();
+                // Only the body is closed: the caller reads the headers of the response.
+                if (response != null) response.GetResponseStream().Close();
             }
 
             return response;

@@ -38,6 +38,10 @@ public class Internet
             return 0;
 
         }
+        finally
+        {
+            pingTest.Dispose();
+        }
      
         if (reply.Status == IPStatus.Success)
         {

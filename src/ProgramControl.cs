@@ -8,10 +8,10 @@ public class ProgramControl
 
     private static Process[] processes;
 
-    public static void CloseProgram(string program)
+    public static bool CloseProgram(string program)
     {
 
-        processes = Process.GetProcessesByName(GlobalVariables.procNameV6);
+        processes = Process.GetProcessesByName(program);
 
 		if (processes.Length > 0)
 		{
@@ -27,9 +27,10 @@ public class ProgramControl
 			else
 			{
                 MessageBox.Show("Update Cancelled");
+                return false;
             }
 		}
-        
+        return true;
     }
 
     public static void OpenProgram(string program)

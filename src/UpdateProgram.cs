@@ -40,9 +40,8 @@ public static class UpdateProgram
                     // Wait for download to complete
                     ProgramControl.Wait(1000);
                 }
-                if (GlobalVariables.downloadComplete == true)
+                if (GlobalVariables.downloadComplete == true && GlobalVariables.updateCancelled == 0 && ProgramControl.CloseProgram(agguideProcessName))
                 {
-                    ProgramControl.CloseProgram(agguideProcessName);
 
                        FileIO.BackupProgram(
                             agguidePath + "\\" + agguideFileName,
@@ -56,7 +55,7 @@ public static class UpdateProgram
 
 
                         FileIO.ExtractZip(
-                             precisionArchive + "\\" + agguideProcessName + "_" + webFileDate.ToString("yyyyMMddHHmm") + ".zip",
+                             precisionArchive + "\\" + Path.GetFileNameWithoutExtension(webFileName) + "_" + webFileDate.ToString("yyyyMMddHHmm") + ".zip",
                             agguidePath);
 
                         GlobalVariables.list1.Add(agguideProcessName + " updated");
@@ -70,5 +69,6 @@ public static class UpdateProgram
             GlobalVariables.list1.Add("Close AgGuide Updater & open AgGuide");
             return;
         }
+        GlobalVariables.list1.Add("No AgGuide v6 web file");
     }
 }

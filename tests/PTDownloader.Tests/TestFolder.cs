@@ -27,6 +27,8 @@ namespace PTDownloader.Tests
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:9", true);
             Settings.Default["agGuidePath"] = Root;
             Settings.Default["webURL"] = webURL;
+            // A web file named otherwise than the AgGuide process.
+            Settings.Default["agGuidev6WebFilename"] = "AgGuideUpdate.zip";
             GlobalVariables.updateGlobialVariables();
             GlobalVariables.list1.Clear();
             GlobalVariables.log.Clear();

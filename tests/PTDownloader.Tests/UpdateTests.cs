@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -12,14 +13,14 @@ namespace PTDownloader.Tests
 {
     public class UpdateTests
     {
-        // Serves AgGuide.zip, holding an AgGuide.exe, on 127.0.0.1 with the given Last-Modified; without a zip, 404.
+        // Serves a zip holding an AgGuide.exe, on 127.0.0.1 with the given Last-Modified, to the first zipRequests requests; then 404.
         private sealed class UpdateServer : IDisposable
         {
             private readonly HttpListener listener = new HttpListener();
 
             public string Url { get; }
 
-            public UpdateServer(byte[] zip, DateTime lastModified)
+            public UpdateServer(DateTime lastModified, int zipRequests = int.MaxValue)
             {
                 TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
                 probe.Start();
@@ -34,9 +35,10 @@ namespace PTDownloader.Tests
                         try
                         {
                             HttpListenerResponse response = listener.GetContext().Response;
-                            response.StatusCode = zip == null ? 404 : 200;
+                            bool served = zipRequests-- > 0;
+                            response.StatusCode = served ? 200 : 404;
                             response.Headers.Add("Last-Modified", lastModified.ToUniversalTime().ToString("r"));
-                            response.Close(zip ?? new byte[0], false);
+                            response.Close(served ? NewAgGuideZip() : new byte[0], false);
                         }
                         catch (Exception)
                         {
@@ -87,7 +89,7 @@ namespace PTDownloader.Tests
         {
             DateTime webDate = DateTime.Now;
             DateTime localDate = DateTime.Now.AddDays(-3);
-            using (UpdateServer server = new UpdateServer(NewAgGuideZip(), webDate))
+            using (UpdateServer server = new UpdateServer(webDate))
             using (TestFolder folder = new TestFolder(server.Url))
             {
                 WriteOldAgGuide(folder, localDate);
@@ -95,7 +97,7 @@ namespace PTDownloader.Tests
                 string[] status = ClickUpdate(false, true);
 
                 Assert.Contains("AgGuide updated", status);
-                Assert.True(File.Exists(folder.PathOf("Archive/AgGuide_" + webDate.ToString("yyyyMMddHHmm") + ".zip")));
+                Assert.True(File.Exists(folder.PathOf("Archive/AgGuideUpdate_" + webDate.ToString("yyyyMMddHHmm") + ".zip")));
                 Assert.Equal("old AgGuide", File.ReadAllText(folder.PathOf("Archive/PreviousVersions/AgGuide_" + localDate.ToString("yyyyMMddHHmm") + ".exe")));
                 Assert.Single(Directory.GetFiles(folder.PathOf("Archive/PreviousVersions"), "AgGuideSettings_*.xml"));
                 Assert.True(File.Exists(folder.PathOf("AgGuide/AgGuideSettings.xml")));
@@ -104,15 +106,16 @@ namespace PTDownloader.Tests
         }
 
         [Theory]
-        [InlineData(true, true, false, "No new AgGuide v6 updates", false)]
-        [InlineData(true, true, true, "AgGuide updated", true)]
-        [InlineData(true, false, false, "No local AgGuide file.", true)]
-        [InlineData(false, true, false, null, false)]
-        public void UpdateBranches(bool webFileServed, bool localExe, bool force, string expectedLine, bool downloaded)
+        [InlineData(int.MaxValue, true, false, "No new AgGuide v6 updates", false)]
+        [InlineData(int.MaxValue, true, true, "AgGuide updated", true)]
+        [InlineData(int.MaxValue, false, false, "No local AgGuide file.", true)]
+        [InlineData(0, true, false, null, false)]
+        [InlineData(1, true, true, "Download failed: ", false)]
+        public void UpdateBranches(int zipRequests, bool localExe, bool force, string expectedLine, bool downloaded)
         {
             // The web file is a day older than the local one.
             DateTime localDate = DateTime.Now.AddDays(-3);
-            using (UpdateServer server = new UpdateServer(webFileServed ? NewAgGuideZip() : null, localDate.AddDays(-1)))
+            using (UpdateServer server = new UpdateServer(localDate.AddDays(-1), zipRequests))
             using (TestFolder folder = new TestFolder(server.Url))
             {
                 if (localExe)
@@ -128,10 +131,31 @@ namespace PTDownloader.Tests
                 }
                 else
                 {
-                    Assert.Contains(expectedLine, status);
+                    Assert.Contains(status, line => line.StartsWith(expectedLine));
                 }
-                Assert.Equal(downloaded, Directory.GetFiles(folder.PathOf("Archive"), "AgGuide_*.zip").Any());
+                Assert.Equal(downloaded, Directory.GetFiles(folder.PathOf("Archive"), "AgGuideUpdate_*.zip").Any(zip => new FileInfo(zip).Length > 0));
                 Assert.Equal(downloaded ? "new AgGuide" : "old AgGuide", File.ReadAllText(folder.PathOf("AgGuide/AgGuide.exe")));
+            }
+        }
+
+        [Fact]
+        public void CancellingTheCloseOfARunningAgGuideStopsTheUpdate()
+        {
+            using (UpdateServer server = new UpdateServer(DateTime.Now))
+            using (TestFolder folder = new TestFolder(server.Url))
+            using (System.Windows.Forms.Timer cancel = new System.Windows.Forms.Timer { Interval = 300, Enabled = true })
+            {
+                WriteOldAgGuide(folder, DateTime.Now.AddDays(-3));
+                File.Copy("/bin/sleep", folder.PathOf("AgGuide/AgGuide"));
+                Process agGuide = Process.Start(folder.PathOf("AgGuide/AgGuide"), "60");
+                // Answers each message box with Cancel.
+                cancel.Tick += (s, e) => Application.OpenForms.Cast<Form>().LastOrDefault(form => !(form is frm_Main))?.Close();
+
+                string[] status = ClickUpdate(false);
+                agGuide.Kill();
+
+                Assert.DoesNotContain("AgGuide updated", status);
+                Assert.Equal("old AgGuide", File.ReadAllText(folder.PathOf("AgGuide/AgGuide.exe")));
             }
         }
     }
