@@ -151,8 +151,15 @@ namespace PTDownloader.Tests
                 // Answers each message box with Cancel.
                 cancel.Tick += (s, e) => Application.OpenForms.Cast<Form>().LastOrDefault(form => !(form is frm_Main))?.Close();
 
-                string[] status = ClickUpdate(false);
-                agGuide.Kill();
+                string[] status;
+                try
+                {
+                    status = ClickUpdate(false);
+                }
+                finally
+                {
+                    agGuide.Kill();
+                }
 
                 Assert.DoesNotContain("AgGuide updated", status);
                 Assert.Equal("old AgGuide", File.ReadAllText(folder.PathOf("AgGuide/AgGuide.exe")));
