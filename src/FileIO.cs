@@ -8,9 +8,6 @@ public class FileIO
 {
     public static void WebFileDownload(System.Windows.Forms.Form frm, string webLink, string zipName, DateTime webFileDate, string precisionArchive)
     {
-       PTDownloader.frm_Main frm_update = new PTDownloader.frm_Main();
-       
-    
         WebClient webClient = new WebClient();
 
             webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(DownloadProgressChangedEventHandler);
@@ -56,9 +53,7 @@ public class FileIO
         public static DateTime LocalFileDate(string filePath)
         {
             var fileInfo = new FileInfo(filePath);
-            var FileCreateDate = fileInfo.CreationTime;
-            var FileWriteDate = fileInfo.LastWriteTime;
-            return FileWriteDate;
+            return fileInfo.LastWriteTime;
         }
 
         // This method checks if a folder exists

@@ -26,11 +26,10 @@ public class Internet
     {
         Ping pingTest = new Ping();
         PingReply reply;
-        string host = site;
        
         try
         {
-            reply = pingTest.Send(host);
+            reply = pingTest.Send(site);
 
         }
         catch (PingException)
