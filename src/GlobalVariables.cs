@@ -1,7 +1,7 @@
 public static class GlobalVariables
 {
     
-	public static void updateGlobialVariables()
+	public static void updateGlobalVariables()
     {
         precisionFolder = PTDownloader.Properties.Settings.Default.agGuidePath;
         precisionArchive = precisionFolder + PTDownloader.Properties.Settings.Default.archivePath + "\\";

@@ -31,7 +31,7 @@ namespace PTDownloader
 
             Settings.Default.agGuidePath = path;
             Settings.Default.Save();
-            GlobalVariables.updateGlobialVariables();
+            GlobalVariables.updateGlobalVariables();
             FileIO.SetPathVariables(path, GlobalVariables.agguidev45Path);
             lblAgGuidePath.Text = GlobalVariables.precisionFolder;
         }

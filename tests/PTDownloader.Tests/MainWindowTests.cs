@@ -13,7 +13,7 @@ namespace PTDownloader.Tests
         public void PathsFollowTheChosenAgGuideFolder()
         {
             Settings.Default["agGuidePath"] = "D:\\Farm";
-            GlobalVariables.updateGlobialVariables();
+            GlobalVariables.updateGlobalVariables();
 
             Assert.Equal("D:\\Farm\\Archive\\", GlobalVariables.precisionArchive);
             Assert.Equal("D:\\Farm\\Archive\\PreviousVersions\\", GlobalVariables.precisionPreviousVersions);

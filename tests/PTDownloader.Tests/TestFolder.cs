@@ -29,7 +29,7 @@ namespace PTDownloader.Tests
             Settings.Default["webURL"] = webURL;
             // A web file named otherwise than the AgGuide process.
             Settings.Default["agGuidev6WebFilename"] = "AgGuideUpdate.zip";
-            GlobalVariables.updateGlobialVariables();
+            GlobalVariables.updateGlobalVariables();
             GlobalVariables.list1.Clear();
             GlobalVariables.log.Clear();
         }
