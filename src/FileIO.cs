@@ -20,7 +20,7 @@ public class FileIO
 
             webClient.DownloadFileCompleted += (s, e) => {
                 GlobalVariables.updateCancelled = e.Error == null ? 0 : 1;
-                if (e.Error != null) GlobalVariables.list1.Add("Download failed: " + e.Error.Message);
+                if (e.Error != null) GlobalVariables.statusLines.Add("Download failed: " + e.Error.Message);
                 GlobalVariables.downloadComplete = true; webClient.Dispose(); };
             webClient.DownloadFileTaskAsync(new Uri(webLink), precisionArchive + "\\" + Path.GetFileNameWithoutExtension(zipName) + "_" + webFileDate.ToString("yyyyMMddHHmm") + ".zip");
 

@@ -15,7 +15,7 @@ public static class GlobalVariables
         agguidev45PathProgram = agguidev45Path + "\\" + agguidev45Filename;
     }
 
-    public static System.Collections.Generic.List<string> list1 = new System.Collections.Generic.List<string>();
+    public static System.Collections.Generic.List<string> statusLines = new System.Collections.Generic.List<string>();
 
     public static System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
 

@@ -18,17 +18,17 @@ public static class UpdateProgram
         if (webFileReturn != null)
         {
             var webFileDate = webFileReturn.LastModified;
-            GlobalVariables.list1.Add("V6 Web file: " + webFileDate.ToString("dd/MM/yy HH:mm"));
+            GlobalVariables.statusLines.Add("V6 Web file: " + webFileDate.ToString("dd/MM/yy HH:mm"));
 
             var localFileDate = FileIO.LocalFileDate(agguidePath + "\\" + agguideFileName);
             if (localFileDate == DateTime.FromFileTime(0))
             {
                 //This means the file does not exist
-                GlobalVariables.list1.Add("No local AgGuide file.");
+                GlobalVariables.statusLines.Add("No local AgGuide file.");
             }
             else
             {
-                GlobalVariables.list1.Add("AgGuide Local file: " + localFileDate.ToString("dd/MM/yy HH:mm"));
+                GlobalVariables.statusLines.Add("AgGuide Local file: " + localFileDate.ToString("dd/MM/yy HH:mm"));
             } 
 
             //Is the web file new? Or has the install option been forced?
@@ -58,17 +58,17 @@ public static class UpdateProgram
                              precisionArchive + "\\" + Path.GetFileNameWithoutExtension(webFileName) + "_" + webFileDate.ToString("yyyyMMddHHmm") + ".zip",
                             agguidePath);
 
-                        GlobalVariables.list1.Add(agguideProcessName + " updated");
+                        GlobalVariables.statusLines.Add(agguideProcessName + " updated");
                 }
             }
             else
             {
-                GlobalVariables.list1.Add("No new AgGuide v6 updates");
+                GlobalVariables.statusLines.Add("No new AgGuide v6 updates");
             }
 
-            GlobalVariables.list1.Add("Close AgGuide Updater & open AgGuide");
+            GlobalVariables.statusLines.Add("Close AgGuide Updater & open AgGuide");
             return;
         }
-        GlobalVariables.list1.Add("No AgGuide v6 web file");
+        GlobalVariables.statusLines.Add("No AgGuide v6 web file");
     }
 }

@@ -15,9 +15,9 @@ namespace PTDownloader
         {
             lblAgGuidePath.Text = GlobalVariables.precisionFolder;
 
-            GlobalVariables.list1.Add(Internet.CheckForInternetConnection() ? "Internet connection" : "No internet connection");
+            GlobalVariables.statusLines.Add(Internet.CheckForInternetConnection() ? "Internet connection" : "No internet connection");
             string host = new Uri(Settings.Default.webURL).Host;
-            GlobalVariables.list1.Add("Ping " + host + ": " + Internet.PingTest(host) + " ms");
+            GlobalVariables.statusLines.Add("Ping " + host + ": " + Internet.PingTest(host) + " ms");
             ShowStatus();
         }
 
@@ -68,14 +68,14 @@ namespace PTDownloader
 
         private void frm_Main_FormClosed(object sender, FormClosedEventArgs e)
         {
-            GlobalVariables.log.AddRange(GlobalVariables.list1);
+            GlobalVariables.log.AddRange(GlobalVariables.statusLines);
             FileIO.WriteLogFile();
         }
 
         private void ShowStatus()
         {
             lstStatus.Items.Clear();
-            lstStatus.Items.AddRange(GlobalVariables.list1.ToArray());
+            lstStatus.Items.AddRange(GlobalVariables.statusLines.ToArray());
         }
     }
 }

@@ -28,7 +28,7 @@ namespace PTDownloader.Tests
             using (TestFolder folder = new TestFolder())
             {
                 frm_Main form = TestFolder.ShowMainWindow();
-                GlobalVariables.list1.Add("A line of this run");
+                GlobalVariables.statusLines.Add("A line of this run");
                 form.Close();
 
                 string[] log = File.ReadAllLines(folder.PathOf("PTDownloaderLog.txt"));

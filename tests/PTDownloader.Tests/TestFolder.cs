@@ -30,7 +30,7 @@ namespace PTDownloader.Tests
             // A web file named otherwise than the AgGuide process.
             Settings.Default["agGuidev6WebFilename"] = "AgGuideUpdate.zip";
             GlobalVariables.updateGlobalVariables();
-            GlobalVariables.list1.Clear();
+            GlobalVariables.statusLines.Clear();
             GlobalVariables.log.Clear();
         }
 
