@@ -7,14 +7,14 @@ namespace PTDownloader
     {
         public delegate void ProgressDelegate(string message, int percent);
         public event ProgressDelegate Progress;
-        private Thread T;
+        private Thread thread;
         public void Start()
         {
-			if (T == null)
+			if (thread == null)
 			{
-				T = new Thread(Worker);
-				T.IsBackground = true;
-				T.Start();
+				thread = new Thread(Worker);
+				thread.IsBackground = true;
+				thread.Start();
 			}
 		}
 
